@@ -503,6 +503,7 @@ public class GameController : MonoBehaviour
         if (_curLevle == maxLevel) // max level reached
         {
             Common.SetInt(Common.KEY_NUM_COIN,Common.GetInt(Common.KEY_NUM_COIN) + Common.COIN_BONUS);
+            GameFace.Inst.SetTxt(GameFace.Inst.txtCoinNum, Common.GetInt(Common.KEY_NUM_COIN).ToString());
             // Keeps the reached level within 0..MAX_LEVEL-1.
             if (maxLevel < Common.MAX_LEVEL - 1)
             {
