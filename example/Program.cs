@@ -33,11 +33,11 @@ public static class Program
     /// </summary>
     public static void Launch()
     {
-        tile = Prefab("bgLetter", true);
-        choice = Prefab("bgAnsLetter", true);
-        slot = Prefab("bgBlurPrefab", false);
-        focus = Prefab("bgFocusPrefab", false);
-        backgroundLetter = Prefab("bgTxtPrefab", false);
+        tile = Prefab("bgLetter", true, true);
+        choice = Prefab("bgAnsLetter", true, true);
+        slot = Prefab("bgBlurPrefab", false, false);
+        focus = Prefab("bgFocusPrefab", false, false);
+        backgroundLetter = Prefab("bgTxtPrefab", false, true);
         backgroundLetter.AddComponent<TxtFloatTop>();
         Host.scenes["LoadScene"] = BuildLoadScene;
         Host.scenes["StartScene"] = BuildStartScene;
@@ -98,7 +98,7 @@ public static class Program
         Console.WriteLine("background letters: " + shown.Count(o => o.GetComponent<TxtFloatTop>() != null));
     }
 
-    private static GameObject Prefab(string name, bool tappable)
+    private static GameObject Prefab(string name, bool tappable, bool lettered)
     {
         GameObject prefab = new GameObject(name);
         prefab.AddComponent<SpriteRenderer>().sprite = new Sprite(100, 100);
@@ -106,7 +106,7 @@ public static class Program
         {
             prefab.AddComponent<BoxCollider2D>();
         }
-        if (tappable || name == "bgTxtPrefab")
+        if (lettered)
         {
             Add<TextMeshPro>("Text", prefab);
         }

@@ -260,12 +260,11 @@ namespace UnityEngine
 
         internal void Remove()
         {
-            transform.SetParent(null);
-            Host.roots.Remove(this);
             foreach (GameObject o in Host.Tree(this))
             {
                 o.destroyed = true;
             }
+            transform.SetParent(null);
         }
     }
 
