@@ -113,10 +113,15 @@ public class Ads : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces any previous interstitial object with a newly loading one.
+    /// Destroys any previous interstitial object and replaces it with a newly loading one.
     /// </summary>
     public void RequestInterstitial()
     {
+        if (this.interstial != null)
+        {
+            this.interstial.Destroy();
+        }
+
         // Initialize an InterstitialAd.
         this.interstial = new InterstitialAd(admobAdsId);
 
