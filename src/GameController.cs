@@ -13,7 +13,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GameController : MonoBehaviour
 {
-    [HeaderAttribute("Prefabs")]
+    [Header("Prefabs")]
     public GameObject bgPlainTextPrefab;
     public GameObject bgBlurPrefab;
     public GameObject bgFocusPrefab;
@@ -292,7 +292,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                letterStrs += wordArr[2][i].ToString().ToUpper(); ;
+                letterStrs += wordArr[2][i].ToString().ToUpper();
             }
         }
 
@@ -345,7 +345,7 @@ public class GameController : MonoBehaviour
         
         // The gap leaves equal space before, between and after the slots. For example, width 1080
         // with 5 slots 150 wide gives (1080 - 750) / 6 = 55.
-        float _dw = (float)(Screen.width - size * gDesignWidth) / (size + 1);
+        float _dw = (Screen.width - size * gDesignWidth) / (size + 1);
         float px = -gDesignWidth/2;
         for (int i = 0; i < size; i++)
         {
@@ -377,7 +377,7 @@ public class GameController : MonoBehaviour
             wordLength_max = word.Length;
         }
         
-        float py = (float)0.5*Screen.height; // py = 1/2 height of Screen
+        float py = 0.5f*Screen.height; // py = 1/2 height of Screen
 
         float dw = (Screen.width * 0.99f) / wordLength_max; // Letter width
         // Shared size for every later layout and sprite scale in this level.
@@ -388,7 +388,7 @@ public class GameController : MonoBehaviour
         float wordWidth = Screen.width - (word.Length * dw); // Width left beside the word
         // Starts half a letter left of the first slot, because the loop adds dw before each
         // placement. The first centre therefore lands at wordWidth/2 + dw/2.
-        float px = (float)(wordWidth / 2) - (dw/2); // left most pos
+        float px = wordWidth / 2 - (dw/2); // left most pos
 
         for (int i = 0; i < word.Length; i++)
         {
