@@ -34,10 +34,8 @@ public class AdmobRewardedAds : MonoBehaviour
     
     void Start()
     {
-        string appId = androidAppId;
-
         // Initialize the Google Mobile Ads SDK.
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(androidAppId);
         // The handlers must be attached before the first LoadAd so that an early load or failure
         // event is not missed.
         rewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -61,10 +59,8 @@ public class AdmobRewardedAds : MonoBehaviour
     }
     private void RequestRewardBasedVideo()
     {
-        string adUnitId = androidAdmobRewardId;
-
         AdRequest request = new AdRequest.Builder().Build();
-        this.rewardBasedVideo.LoadAd(request, adUnitId);
+        this.rewardBasedVideo.LoadAd(request, androidAdmobRewardId);
     }
 
     /// <summary>

@@ -117,12 +117,12 @@ public class GameController : MonoBehaviour
         
         for (int i = 0; i < _upPosArr.Length; i++)
         {
-            GameObject _bg = InstGO(bgBlurPrefab, _upPosArr[i], 0.99f*gDesignWidth);
+            InstGO(bgBlurPrefab, _upPosArr[i], 0.99f*gDesignWidth);
         }
 
         for (int i = 0; i < _botPosArr.Length; i++)
         {
-            GameObject _bg = InstGO(bgBlurPrefab, _botPosArr[i], 0.99f*gDesignWidth);
+            InstGO(bgBlurPrefab, _botPosArr[i], 0.99f*gDesignWidth);
         }
     }
 
